@@ -1,0 +1,148 @@
+using System;
+using UnityEngine;
+
+namespace AD.VellaRix
+{
+    public class BellabexRewardAd
+    {
+        private AndroidJavaObject _rewardAd;
+        private BellabexRewardAdListenerProxy _listenerProxy;
+
+        public BellabexRewardAd(string unitId)
+        {
+            if (Application.platform != RuntimePlatform.Android)
+                return;
+
+            try
+            {
+                _rewardAd = new AndroidJavaObject("com.rixengine.unity_plugin.RewardAd", unitId);
+                _listenerProxy = new BellabexRewardAdListenerProxy();
+                _rewardAd.Call("SetListener", _listenerProxy);
+            }
+            catch (Exception e)
+            {
+                BellabexAdSDK.LogE("RewardAd creation failed: " + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// 预加载
+        /// </summary>
+        public void LoadAd()
+        {
+            if (!IsValid())
+                return;
+
+            try
+            {
+                _rewardAd.Call("Load");
+            }
+            catch (Exception e)
+            {
+                BellabexAdSDK.LogE("LoadAd failed: " + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// 展示广告
+        /// </summary>
+        public void ShowAd()
+        {
+            if (!IsValid())
+                return;
+
+            try
+            {
+                _rewardAd.Call("Show");
+            }
+            catch (Exception e)
+            {
+                BellabexAdSDK.LogE("ShowAd failed: " + e.Message);
+            }
+        }
+
+        public bool IsAdReady()
+        {
+            if (!IsValid())
+                return false;
+
+            try
+            {
+                return _rewardAd.Call<bool>("IsReady");
+            }
+            catch (Exception e)
+            {
+                BellabexAdSDK.LogE("IsAdReady error :" + e.Message);
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// 获取广告的预估收益
+        /// </summary>
+        /// <returns></returns>
+        public double GetAdPrice()
+        {
+            if (!IsValid())
+                return 0;
+
+            try
+            {
+                return _rewardAd.Call<double>("GetPrice");
+            }
+            catch (Exception e)
+            {
+                BellabexAdSDK.LogE("GetAdPrice error :" + e.Message);
+            }
+
+            return 0;
+        }
+
+        /// <summary>
+        /// 销毁广告
+        /// </summary>
+        public void Destroy()
+        {
+            if (!IsValid())
+                return;
+
+            try
+            {
+                _rewardAd.Call("Destroy");
+                _rewardAd?.Dispose();
+                _rewardAd = null;
+            }
+            catch (Exception e)
+            {
+                BellabexAdSDK.LogE("Destroy error :" + e.Message);
+            }
+        }
+
+        public void AddLoadedListener(Action callback) => _listenerProxy.OnLoaded += callback;
+        public void AddLoadFailedListener(Action callback) => _listenerProxy.OnLoadFailed += callback;
+        public void AddClickedListener(Action callback) => _listenerProxy.OnClicked += callback;
+        public void AddRewardListener(Action callback) => _listenerProxy.OnReward += callback;
+        public void AddCloseListener(Action callback) => _listenerProxy.OnClose += callback;
+        public void AddVideoStartListener(Action callback) => _listenerProxy.OnVideoStart += callback;
+        public void AddVideoEndListener(Action callback) => _listenerProxy.OnVideoEnd += callback;
+        public void AddVideoErrorListener(Action callback) => _listenerProxy.OnVideoError += callback;
+
+        private bool IsValid()
+        {
+            if (Application.platform != RuntimePlatform.Android)
+            {
+                BellabexAdSDK.LogD("Interstitial ads only supported on Android");
+                return false;
+            }
+
+            if (_rewardAd == null)
+            {
+                BellabexAdSDK.LogE("Interstitial ad not initialized");
+                return false;
+            }
+
+            return true;
+        }
+    }
+}
