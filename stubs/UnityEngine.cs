@@ -1,6 +1,7 @@
 // Stand-in for the Unity player on an Android device: the few UnityEngine members the scripts call.
 // Its Java bridge finds a Java class as the C# class of the same full name in the loaded assemblies
-// and calls its methods by reflection. Not used in a Unity game, where the engine supplies these.
+// and calls its methods by reflection; off Android, where there is no Java VM, every Java call fails.
+// Debug writes to the console. Not used in a Unity game, where the engine supplies these.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -16,6 +17,12 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Console.WriteLine(message);
+        public static void LogError(object message) => Console.WriteLine(message);
     }
 
     public class AndroidJavaObject : IDisposable
@@ -97,6 +104,7 @@ namespace UnityEngine
     {
         public static Type FindClass(string className)
         {
+            RequireAndroid();
             return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(t => t != null)
                 ?? throw new Exception("java.lang.ClassNotFoundException: " + className);
         }
@@ -108,10 +116,17 @@ namespace UnityEngine
 
         public static object Invoke(Type type, object target, string methodName, object[] args)
         {
+            RequireAndroid();
             var flags = BindingFlags.Public | (target == null ? BindingFlags.Static : BindingFlags.Instance);
             var method = type.GetMethods(flags).FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length)
                 ?? throw new Exception("java.lang.NoSuchMethodError: " + type.FullName + "." + methodName);
             return method.Invoke(target, Unwrap(args));
+        }
+
+        private static void RequireAndroid()
+        {
+            if (Application.platform != RuntimePlatform.Android)
+                throw new Exception("JNI: no Java VM off Android");
         }
     }
 }

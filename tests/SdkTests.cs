@@ -82,8 +82,11 @@ namespace AD.VellaRix.Tests
             Application.platform = RuntimePlatform.WindowsEditor;
             try
             {
-                BellabexAdSDK.Initialize("host", "token", "sid", "", (success, message) => called = true);
+                var output = Capture(() => BellabexAdSDK.Initialize("host", "token", "sid", "", (success, message) => called = true));
+                new BellabexInterAd("unit").AddLoadedListener(() => called = true);
+                new BellabexRewardAd("unit").AddRewardListener(() => called = true);
 
+                Assert.Contains("SDK only works on Android platform", output);
                 Assert.False(called);
                 Assert.True(RiEngineAd.Initialized);
                 Assert.False(ad.IsAdReady());

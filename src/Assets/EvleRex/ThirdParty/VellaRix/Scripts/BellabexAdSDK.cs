@@ -119,11 +119,23 @@ namespace AD.VellaRix
         /// <param name="msg"></param>
         public static void LogD(string msg)
         {
+            if (Application.platform != RuntimePlatform.Android)
+            {
+                Debug.Log(msg);
+                return;
+            }
+
             GetAdClass().CallStatic("LogD", msg);
         }
 
         public static void LogE(string msg)
         {
+            if (Application.platform != RuntimePlatform.Android)
+            {
+                Debug.LogError(msg);
+                return;
+            }
+
             GetAdClass().CallStatic("LogE", msg);
         }
 

@@ -119,14 +119,14 @@ namespace AD.VellaRix
             }
         }
 
-        public void AddLoadedListener(Action callback) => _listenerProxy.OnLoaded += callback;
-        public void AddLoadFailedListener(Action callback) => _listenerProxy.OnLoadFailed += callback;
-        public void AddClickedListener(Action callback) => _listenerProxy.OnClicked += callback;
-        public void AddRewardListener(Action callback) => _listenerProxy.OnReward += callback;
-        public void AddCloseListener(Action callback) => _listenerProxy.OnClose += callback;
-        public void AddVideoStartListener(Action callback) => _listenerProxy.OnVideoStart += callback;
-        public void AddVideoEndListener(Action callback) => _listenerProxy.OnVideoEnd += callback;
-        public void AddVideoErrorListener(Action callback) => _listenerProxy.OnVideoError += callback;
+        public void AddLoadedListener(Action callback) { if (_listenerProxy != null) _listenerProxy.OnLoaded += callback; }
+        public void AddLoadFailedListener(Action callback) { if (_listenerProxy != null) _listenerProxy.OnLoadFailed += callback; }
+        public void AddClickedListener(Action callback) { if (_listenerProxy != null) _listenerProxy.OnClicked += callback; }
+        public void AddRewardListener(Action callback) { if (_listenerProxy != null) _listenerProxy.OnReward += callback; }
+        public void AddCloseListener(Action callback) { if (_listenerProxy != null) _listenerProxy.OnClose += callback; }
+        public void AddVideoStartListener(Action callback) { if (_listenerProxy != null) _listenerProxy.OnVideoStart += callback; }
+        public void AddVideoEndListener(Action callback) { if (_listenerProxy != null) _listenerProxy.OnVideoEnd += callback; }
+        public void AddVideoErrorListener(Action callback) { if (_listenerProxy != null) _listenerProxy.OnVideoError += callback; }
 
         private bool IsValid()
         {
