@@ -19,8 +19,8 @@ namespace com.rixengine.unity_plugin
 
         public static void init(string host, string token, string sid, string appId, AndroidJavaProxy callback)
         {
-            var missing = new[] { ("host", host), ("token", token), ("sid", sid), ("appId", appId) }
-                .Where(field => string.IsNullOrEmpty(field.Item2)).Select(field => field.Item1).ToList();
+            var missing = new (string name, string value)[] { ("host", host), ("token", token), ("sid", sid), ("appId", appId) }
+                .Where(field => string.IsNullOrEmpty(field.value)).Select(field => field.name).ToList();
             Initialized = missing.Count == 0;
             var message = Initialized ? "init success" : "init failed, empty: " + string.Join(", ", missing);
             callback.Invoke("initResult", new object[] { Initialized, message });

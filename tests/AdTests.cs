@@ -82,7 +82,7 @@ namespace AD.VellaRix.Tests
             var events = new List<string>();
             foreach (var method in ad.GetType().GetMethods().Where(m => m.Name.StartsWith("Add") && m.Name.EndsWith("Listener")))
             {
-                var name = method.Name.Substring(3, method.Name.Length - 11);
+                var name = method.Name["Add".Length..^"Listener".Length];
                 method.Invoke(ad, new object[] { (Action)(() => events.Add(name)) });
             }
 

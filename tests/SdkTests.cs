@@ -15,13 +15,13 @@ namespace AD.VellaRix.Tests
         [Fact]
         public void InitializeReportsTheSdkResult()
         {
-            var results = new List<(bool, string)>();
+            var results = new List<(bool success, string message)>();
             BellabexAdSDK.Initialize("host", "token", "sid", "app", (success, message) => results.Add((success, message)));
             BellabexAdSDK.Initialize("host", "token", "sid", "", (success, message) => results.Add((success, message)));
 
             Assert.Equal((true, "init success"), results[0]);
-            Assert.False(results[1].Item1);
-            Assert.Contains("appId", results[1].Item2);
+            Assert.False(results[1].success);
+            Assert.Contains("appId", results[1].message);
         }
 
         [Fact]
